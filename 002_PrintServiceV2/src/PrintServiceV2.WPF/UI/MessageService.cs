@@ -1,0 +1,42 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+
+namespace PrintServiceV2
+{
+    public class MessageService
+    {
+        private static MessageService _messageService;
+        private static StackPanel _messageContainer;
+        private static TextBlock _message;
+
+        public static MessageService GetInstace()
+        {
+            if (_messageService == null)
+            {
+                _messageService = new MessageService();
+            }
+
+            return _messageService;
+        }
+
+        public static void SetMessage(string message, int seconds = 7000)
+        {
+        }
+
+        public static void  HideMessage()
+        {
+        }
+
+        public static void setContainer(StackPanel messageContainer)
+        {
+            _messageContainer = messageContainer;
+        }
+
+        public static void SetMessageContainer(TextBlock message)
+        {
+            _message = message;
+        }
+
+    }
+}

@@ -1,0 +1,34 @@
+using PrintService.Model;
+using PrintService.Service;
+using PrintServiceV2.Controller;
+using PrintServiceV2.Graphic;
+using PrintServiceV2.Model;
+using System;
+using System.Collections.Generic;
+using System.Web.Http;
+
+namespace PrintServiceV2.Controller
+{
+    public class BaseApi : ApiController
+    {
+        protected BaseApi() : base()
+        {
+        }
+
+        [HttpPost]
+        public void OpenDrawer()
+        {
+            try
+            {
+                PrinterInformation printer = Printers.List[0];
+                if (!string.IsNullOrEmpty(printer.Name))
+                {
+                    PrintHelper.OpenDrawer(printer.Name);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

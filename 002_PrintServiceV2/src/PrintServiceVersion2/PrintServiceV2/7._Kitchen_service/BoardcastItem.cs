@@ -1,0 +1,54 @@
+namespace PrintServiceV2
+{
+    using System;
+    using System.Drawing;
+
+    using PrintService.JsonInfo;
+    using PrintService.Model;
+
+    using PrintServiceV2.Graphic;
+
+    using PrinterLog;
+    using PrintService.Traceability;
+    using System.Globalization;
+
+    internal class BoardcastItem : KitchenVoidService
+    {
+        internal override void Draw(System.Drawing.Graphics graphics)
+        {
+            this._g = new GenerateGraphic(graphics, 0);
+
+            this.DrawHeader();
+
+            //4. Add additional NameValue values
+            if (this._currentReciepitLoop.CustomHeaders != null)
+            {
+                this._g.ConvertNameValues(this._currentReciepitLoop.CustomHeaders);
+            }
+
+            if (!String.IsNullOrEmpty(this._currentReciepitLoop.WaterMark))
+            {
+                this._g.Watermark(this._currentReciepitLoop.WaterMark);
+            }
+        }
+
+        private void DrawHeader()
+        {
+            /* Attach Station name or TAGlooking for kitchen paper */
+            this._g.SetFontSize(10);
+
+            if (!String.IsNullOrEmpty(this._printer.Station))
+            {
+                if (this._printer.Index != 99)
+                    this._g.AddText(String.Format("Printer : {0} ({1})", this._printer.Station, this._printer.TagLooking));
+                else
+                    this._g.AddText(String.Format("Printer : {0}", this._printer.Station));
+            }
+
+            this._g.AddText("Date : " + DateTime.Now.ToString("dd/MM/yyyy H:mm:ss", new CultureInfo("en-GB")));
+
+            if (!String.IsNullOrEmpty(this._currentReciepitLoop.OrderTaker))
+                this._g.AddText("By : " + this._currentReciepitLoop.OrderTaker);
+        }
+    }
+}

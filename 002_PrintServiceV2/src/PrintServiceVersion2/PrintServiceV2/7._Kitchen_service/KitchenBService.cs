@@ -1,0 +1,113 @@
+namespace PrintServiceV2
+{
+    using System;
+    using System.Drawing;
+    using System.Globalization;
+
+    using PrintService.JsonInfo;
+    using PrintService.Model;
+
+    using PrintServiceV2.Graphic;
+
+    using PrinterLog;
+    using PrintService.Traceability;
+
+    internal class KitchenBService : KitchenAService
+    {
+        ReceiptItem _currentItem;
+        ReceiptItem _lastMojorSetItem;
+
+        public override KitchenServiceBase Print()
+        {
+            this._receiptList.ForEach(
+                receiptEach =>
+                    {
+                        this._currentReciepitLoop = receiptEach;
+                        this._currentReciepitLoop.OrderItems.ForEach(
+                            item =>
+                                {
+                                    if (item.MajorSet == 0 && item.MinorSet == 0)
+                                        this._lastMojorSetItem = null;
+
+                                    if (item.MajorSet != 0 && item.MinorSet == 0)
+                                    {
+                                        this._lastMojorSetItem = item;
+                                        return;
+                                    }
+
+                                    this._currentItem = item;
+
+                                    using (var doc = new System.Drawing.Printing.PrintDocument())
+                                    {
+                                        doc.PrintPage += (sender, args) =>
+                                            {
+                                                this.SetPaperWidth(args.PageBounds.Width);
+                                                this.Draw(args.Graphics);
+                                            };
+
+                                        doc.EndPrint += (sender, args) =>
+                                            {
+                                            };
+
+                                        doc.PrintController = new System.Drawing.Printing.StandardPrintController();
+                                        doc.PrinterSettings.PrinterName = this._printer.Name;
+                                        this.MakeSound();
+                                        doc.Print();
+                                    }
+                                });
+                    });
+            return this;
+        }
+
+
+        internal override void Draw(Graphics graphics)
+        {
+            this._g = new GenerateGraphic(graphics, this._paperWidth);
+            this.DrawBlankLines(0);
+
+            this._g.SetFontSize(11);
+            this._g.AddKeyValueOnlyForTable_OneByOne(this._currentReciepitLoop.Reference, this._currentReciepitLoop.Date.ToString("dd/MMM HH:mm:ss", new CultureInfo("en-GB")), null, null);
+
+            /* Set Order Font */
+            var fontSet = AppSettings<TorsadexSetting>.GetData().Setting.KitchenFont;
+            this._g.SetFontSize(fontSet);
+            
+            this._g.MovePosition(8);
+
+            if (this._lastMojorSetItem!=null)
+            {
+                var cloneItem = (ReceiptItem)this._currentItem.Clone();
+                var baseMainMenu = this._lastMojorSetItem.Name + "\n ";
+                var replaceMenuItemName = cloneItem.Quantity + " " + cloneItem.Name;
+                cloneItem.Name = baseMainMenu + replaceMenuItemName;
+
+                if (this._currentReciepitLoop.IsHideQtyComboSet)
+                    cloneItem.Quantity = 0;
+                else
+                    cloneItem.Quantity = this._lastMojorSetItem.Quantity;
+             
+                cloneItem.Comments = this._lastMojorSetItem.Comments;
+                if (!String.IsNullOrEmpty(this._lastMojorSetItem.ToppingList))
+                    cloneItem.Name = cloneItem.Name + "\n         " + this._lastMojorSetItem.ToppingList;
+
+                this._g.AddItemLine(cloneItem, false, false);
+            }
+            else
+            {
+                this._g.AddItemLine(this._currentItem, false, false);
+            }
+
+            if (!String.IsNullOrEmpty(this._currentReciepitLoop.Comments))
+                //Add additional reciept's comments
+                this._g.AddText(this._currentReciepitLoop.Comments);
+
+            this._g.SetFontSize(9);
+            this._g.AddTextRight("By : " + this._currentReciepitLoop.OrderTaker);
+
+            if (DoLog)
+            {
+                KitchenLog.AddLogs(this._currentReciepitLoop, this._currentItem, this._printer.Name);
+            }
+        }
+    }
+}
