@@ -30,6 +30,8 @@ namespace PrintServiceV2
         {
             AppDomain.CurrentDomain.UnhandledException += MyHandler;
             InitializeComponent();
+            MessageService.setContainer(MessageContainer);
+            MessageService.SetMessageContainer(Message);
             string ProcessName = Process.GetCurrentProcess().ProcessName;
             Process[] printProcessArray = Process.GetProcessesByName(ProcessName);
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using PrintService.Model;
 using System.Drawing.Drawing2D;
-using DalneLio.Commons;
 
 namespace PrintServiceV2.Graphic
 {

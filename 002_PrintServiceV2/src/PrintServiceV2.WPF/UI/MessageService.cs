@@ -22,10 +22,17 @@ namespace PrintServiceV2
 
         public static void SetMessage(string message, int seconds = 7000)
         {
+            _message.Dispatcher.Invoke(() =>
+            {
+                _message.Text = message;
+                _messageContainer.Visibility = Visibility.Visible;
+            });
+            EasyTimer.SetTimeout(HideMessage, seconds);
         }
 
         public static void  HideMessage()
         {
+            _messageContainer.Dispatcher.Invoke(() => _messageContainer.Visibility = Visibility.Collapsed);
         }
 
         public static void setContainer(StackPanel messageContainer)

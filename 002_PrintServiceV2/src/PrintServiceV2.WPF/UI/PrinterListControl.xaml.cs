@@ -37,6 +37,11 @@ namespace PrintServiceV2
             PrinterMode.Add(Mode.CashierCopy);
             PrinterMode.Add(Mode.ThisAndKitchen);
             PrinterMode.Add(Mode.KitchenThisAndCashier);
+            PrinterMode.Add(Mode.KitchenA);
+            PrinterMode.Add(Mode.KitchenB);
+            PrinterMode.Add(Mode.KitchenC);
+            PrinterMode.Add(Mode.KitchenAB_PrinterMode);
+            PrinterMode.Add(Mode.KitchenAC);
 
             InitializeComponent();
             ListViewPrinters.ItemsSource = List;

@@ -6,7 +6,6 @@ using System.Linq;
 using PrintService;
 using PrintService.Model;
 using PrintServiceV2.Graphic;
-using PrintServiceV2.SortingAlgorithm;
 using Receipt = PrintService.Model.Receipt;
 
 namespace PrintServiceV2

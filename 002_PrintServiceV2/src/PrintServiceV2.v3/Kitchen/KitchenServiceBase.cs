@@ -3,7 +3,6 @@ using System.Drawing;
 using PrintService;
 using PrintService.Model;
 using PrintServiceV2.Graphic;
-using PrintServiceV2.SortingAlgorithm;
 
 namespace PrintServiceV2
 {

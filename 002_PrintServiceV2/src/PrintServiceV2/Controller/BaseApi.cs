@@ -1,5 +1,4 @@
 using PrintService.Model;
-using PrintService.Service;
 using PrintServiceV2.Controller;
 using PrintServiceV2.Graphic;
 using PrintServiceV2.Model;

@@ -1,9 +1,8 @@
 using PrintService.Model;
-using PrintService.Service;
 using PrintServiceV2.Graphic;
-using PrintServiceV2.Service;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.Http;
 using System.Web.Http.Cors;
@@ -24,6 +23,18 @@ namespace PrintServiceV2.Controller
         [HttpPost]
         public void Boardcast(List<NameValue> keyValueList)
         {
+            lock (PrintHelper.PrinterLock)
+            {
+                foreach (var printer in Printers.List)
+                {
+                    if (printer.Name != null && printer.Name != "" && printer.Index != 99)
+                    {
+                        new CustomCommand()
+                            .Compute(keyValueList, printer)
+                            .Print();
+                    }
+                }
+            }
         }
 
         [HttpPost]
@@ -45,6 +56,7 @@ namespace PrintServiceV2.Controller
         [HttpPost]
         public void Message(List<NameValue> keyValueList)
         {
+            MessageService.SetMessage(string.Join(Environment.NewLine, keyValueList.Select(x => x.Value)));
         }
 
         [HttpPost]
@@ -228,6 +240,18 @@ namespace PrintServiceV2.Controller
         [HttpPost]
         public void PrintKitchen_Copy(Receipt receipt)
         {
+            lock (PrintHelper.PrinterLock)
+            {
+                foreach (var printer in Printers.List)
+                {
+                    if (printer.Name != null && printer.Name != "" && (printer.Index == 99 || printer.Index == 100))
+                    {
+                        new KitchenCopyService()
+                            .Compute(receipt, printer)
+                            .Print();
+                    }
+                }
+            }
         }
 
         [HttpPost]
@@ -251,6 +275,19 @@ namespace PrintServiceV2.Controller
         [HttpPost]
         public void BoardcastItemPrint(Receipt receipt)
         {
+            lock (PrintHelper.PrinterLock)
+            {
+                foreach (var printer in Printers.List)
+                {
+                    if (printer.Name != null && printer.Name != "" && printer.Index != 99)
+                    {
+                        new BoardcastItem_Print()
+                            .Compute(receipt, printer)
+                            .SetBeep(false)
+                            .Print();
+                    }
+                }
+            }
         }
 
         [HttpPost]

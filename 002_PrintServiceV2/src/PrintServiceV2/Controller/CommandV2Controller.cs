@@ -1,6 +1,4 @@
-using Model;
 using PrintService.Model;
-using PrintService.Service;
 using PrintServiceV2.Graphic;
 using PrintServiceV2.Model;
 using System.Collections.Generic;
@@ -108,7 +106,7 @@ namespace PrintServiceV2.Controller
                 {
 
                     var p2 = new KitchenAService();
-                    p2.SetPrinterInfo(cashierPrinter);
+                    p2.SetPrinterInfo(Printers.List[p]);
                     p2.MakeSound();
 
                 });

@@ -1,7 +1,6 @@
 using System;
 using System.Web.Http.Controllers;
 using System.Web.Http.Filters;
-using PrintService.Filter;
 
 namespace PrintServiceV2.Filter
 {

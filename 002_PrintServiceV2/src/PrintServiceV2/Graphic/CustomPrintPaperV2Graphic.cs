@@ -2,8 +2,6 @@ using System;
 using System.Drawing.Printing;
 using System.Drawing;
 using PrintService.Model;
-using PrintService.Graphic;
-using PrintService.Common;
 using PrintServiceV2.Model;
 
 namespace PrintServiceV2.Graphic

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PrintService.Model;
-using PrintService.Graphic;
 
 namespace PrintServiceV2.Graphic
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
 using PrintService.Model;
-using PrintService.Graphic;
 using System.Drawing.Printing;
 using PrintServiceV2.Model;
-using PrintService.Controllers;
 
 namespace PrintServiceV2.Graphic
 {

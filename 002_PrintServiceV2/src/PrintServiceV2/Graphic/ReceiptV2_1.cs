@@ -1,4 +1,3 @@
-using PrintService.Helper;
 using PrintService.Model;
 using PrintServiceV2;
 using PrintServiceV2.Graphic;
@@ -53,6 +52,27 @@ namespace PrintServiceV2.Graphic
 
         #endregion
 
+        public override KitchenServiceBase Print()
+        {
+            using (PrintDocument printDoc = new PrintDocument())
+            {
+                printDoc.PrintPage += new PrintPageEventHandler((sender, args) =>
+                {
+                    SetPaperWidth(args.PageBounds.Width);
+                    Draw(args.Graphics);
+                });
+                printDoc.PrintController = new StandardPrintController();
+                printDoc.PrinterSettings.PrinterName = printer.Name;
+                printDoc.Print();
+            }
+
+            return this;
+        }
+
+        public override KitchenServiceBase Compute(Receipt receiptOriginal, PrinterInformation printer)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 
 

@@ -262,6 +262,11 @@ namespace PrintServiceV2.Graphic
         
 
         #endregion
+        public override KitchenServiceBase Compute(PrintService.Model.Receipt receiptOriginal, PrintService.Model.PrinterInformation printer)
+        {
+            throw new NotSupportedException();
+        }
+
         public override KitchenServiceBase Print()
         {
             using (var pd = new System.Drawing.Printing.PrintDocument())

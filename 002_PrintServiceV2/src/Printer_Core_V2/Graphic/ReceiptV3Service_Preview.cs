@@ -1,4 +1,4 @@
-using Model;
+using PrintServiceV2.Model;
 using PrintServiceV2.Graphic;
 using System;
 using System.Drawing;
@@ -267,6 +267,11 @@ namespace PrintServiceV2.Graphic
 
 
         #endregion
+
+        public override KitchenServiceBase Compute(PrintService.Model.Receipt receiptOriginal, PrintService.Model.PrinterInformation printer)
+        {
+            throw new NotSupportedException();
+        }
 
         public override KitchenServiceBase Print()
         {

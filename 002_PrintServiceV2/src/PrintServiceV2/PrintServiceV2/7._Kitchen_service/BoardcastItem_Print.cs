@@ -1,12 +1,10 @@
 namespace PrintServiceV2
 {
-    using PrintService.JsonInfo;
     using PrintService.Model;
 
     using PrintServiceV2.Graphic;
 
     using PrinterLog;
-    using PrintService.Traceability;
     using System.Drawing;
 
     internal class BoardcastItem_Print : BoardcastItem

@@ -3,11 +3,9 @@ namespace PrintServiceV2
     using System;
     using System.Linq;
 
-    using PrintService.JsonInfo;
     using PrintService.Model;
 
     using PrintServiceV2.Graphic;
-    using PrintService.Traceability;
     using System.Drawing;
     using System.Globalization;
 

@@ -7,7 +7,6 @@ namespace PrintServiceV2
     using System.Windows.Interop;
     using System.Windows.Media;
 
-    using PrintService.JsonInfo;
 
     /// <summary>
     /// Interaction logic for FontSetting.xaml

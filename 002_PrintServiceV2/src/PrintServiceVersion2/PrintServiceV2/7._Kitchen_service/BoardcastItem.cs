@@ -3,13 +3,11 @@ namespace PrintServiceV2
     using System;
     using System.Drawing;
 
-    using PrintService.JsonInfo;
     using PrintService.Model;
 
     using PrintServiceV2.Graphic;
 
     using PrinterLog;
-    using PrintService.Traceability;
     using System.Globalization;
 
     internal class BoardcastItem : KitchenVoidService

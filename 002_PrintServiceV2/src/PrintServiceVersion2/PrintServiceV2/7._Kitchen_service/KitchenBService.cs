@@ -4,13 +4,11 @@ namespace PrintServiceV2
     using System.Drawing;
     using System.Globalization;
 
-    using PrintService.JsonInfo;
     using PrintService.Model;
 
     using PrintServiceV2.Graphic;
 
     using PrinterLog;
-    using PrintService.Traceability;
 
     internal class KitchenBService : KitchenAService
     {

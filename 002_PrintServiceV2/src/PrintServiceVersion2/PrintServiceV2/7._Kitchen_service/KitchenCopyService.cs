@@ -2,12 +2,10 @@ namespace PrintServiceV2
 {
     using System.Linq;
 
-    using PrintService.JsonInfo;
     using PrintService.Model;
 
     using Color = System.Drawing.Color;
     using FontStyle = System.Drawing.FontStyle;    
-    using PrintService.Traceability;
 
     internal class KitchenCopyService : KitchenAService
     {
@@ -16,7 +14,7 @@ namespace PrintServiceV2
             this._receiptList.ForEach(receiptEach =>
                 {
                     this._currentReciepitLoop = receiptEach;
-                    var sumSubTotal = this._currentReciepitLoop.OrderItems.Sum(x => x.Price * x.Quantity);
+                    var sumSubTotal = this._currentReciepitLoop.OrderItems.Sum(x => x.Price * (decimal)x.Quantity);
 
                     using (var doc = new System.Drawing.Printing.PrintDocument())
                     {
@@ -61,7 +59,7 @@ namespace PrintServiceV2
             this._g.SetFontSize(fontSet);
             this._g.AddText("SubTotal : " + sumSubTotal.ToString("N"), null, new System.Drawing.Font (fontSet.FontFamily, fontSet.FontSize, fontSet.FontStyle));
 
-            var sumSum = this._currentReciepitLoop.OrderItems.Sum(x => x.Price * x.Quantity);
+            var sumSum = this._currentReciepitLoop.OrderItems.Sum(x => x.Price * (decimal)x.Quantity);
             var service = (this._currentReciepitLoop.ServiceValue * sumSum) / 100;
             var subTotalService = sumSum + service;
             var vat = (decimal)0.0;

@@ -3,7 +3,6 @@ namespace PrintServiceV2
     using System.Windows;
     using System.Windows.Controls;
 
-    using PrintService.JsonInfo;
 
     /// <summary>
     /// Interaction logic for CustomText.xaml
@@ -15,7 +14,7 @@ namespace PrintServiceV2
 
         public CustomText()
         {
-            customTextSetting = AppSettings<PrintService.JsonInfo.TorsadexSetting>.GetData().CustomTextSetting;
+            customTextSetting = AppSettings<TorsadexSetting>.GetData().CustomTextSetting;
             DataContext = customTextSetting;
             InitializeComponent();
         }

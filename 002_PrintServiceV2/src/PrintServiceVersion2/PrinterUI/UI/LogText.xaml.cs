@@ -10,10 +10,7 @@ namespace PrintServiceV2
     using System.Windows.Documents;
     using System.Windows.Threading;
 
-    using PrintService.Helper;
-    using PrintService.JsonInfo;
 
-    using PrintServiceV2.JsonInfo;
 
     /// <summary>
     /// Interaction logic for LogText.xaml
