@@ -1,5 +1,5 @@
 /* Stand-in for Windows' winspool.drv, which this machine lacks (a printer is a device).
- * Built with gcc as winspool.drv.so beside the assemblies, where Mono finds it for [DllImport("winspool.drv")].
+ * Built with gcc as libwinspool.drv.so beside the assemblies, the file that Mono looks for there for [DllImport("winspool.drv")].
  * It appends the bytes of each raw print job to a file named after the printer, in the folder
  * $WINSPOOL_DIR (default /tmp/winspool), where a test or a person can read them. */
 #include <stdio.h>
