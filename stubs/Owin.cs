@@ -54,7 +54,11 @@ namespace Microsoft.Owin.Hosting
                     HttpListenerContext context;
                     try { context = listener.GetContext(); }
                     catch (Exception) { return; }
-                    ThreadPool.QueueUserWorkItem(_ => Serve(invoker, context));
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        try { Serve(invoker, context); }
+                        catch (Exception) { context.Response.Abort(); } // the client went away
+                    });
                 }
             }) { IsBackground = true }.Start();
             return listener;
