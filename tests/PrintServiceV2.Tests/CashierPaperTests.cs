@@ -40,6 +40,20 @@ namespace PrintServiceV2.Tests
         }
 
         [Fact]
+        public void A_long_item_name_wraps_word_by_word_under_its_price()
+        {
+            var settings = StandIn.Settings("0=Cashier");
+            settings.Printers[0].RightOffset = -520; // the A4 page of the PDF printer narrowed to an 80 mm receipt
+            var receipt = StandIn.Order();
+            receipt.OrderItems.Add(new ReceiptItem { Name = "Stir Fried Morning Glory With Garlic And Chilli And Oyster Sauce Extra Crispy Pork", Quantity = 1, Price = 80, ExtendedPrice = 80 });
+
+            new CommandController().PrintPreview(receipt);
+
+            var paper = Assert.Single(StandIn.Papers("Cashier"));
+            Assert.Matches("And Chilli And Oyster Sauce Extra\\s+Crispy Pork", paper);
+        }
+
+        [Fact]
         public void Receipt_labels_come_from_the_custom_text_settings()
         {
             var settings = StandIn.Settings("0=Cashier");

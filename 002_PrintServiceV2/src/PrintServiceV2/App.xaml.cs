@@ -7,7 +7,8 @@ namespace PrintServiceV2
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
-            new MainWindow().Show();
+            new MainWindow();
+            MainWindow?.Show(); // null when the window closed itself: another instance is running
         }
     }
 }

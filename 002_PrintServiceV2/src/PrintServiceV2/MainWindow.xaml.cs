@@ -38,6 +38,7 @@ namespace PrintServiceV2
             if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
             {
                 MessageBox.Show(ProcessName + " already running");
+                _isExplicitClose = true;
                 Close();
             }
             else

@@ -453,7 +453,7 @@ namespace PrintServiceV2.Graphic
                         }
 
                         line = "";
-                        line += text;
+                        line += text + " ";
                         incrementString = line;
                     }
                     else

@@ -38,12 +38,12 @@ namespace PrintServiceV2
         {
             lock (Log._syncLock)
             {
-                instance.LogList.Add(log);
-                _sumAllLog += log.ToString();
-                _sumAllLog += Environment.NewLine;
-                if (instance.UpdateUiHandeler != null)
+                Instance.LogList.Add(log);
+                Instance._sumAllLog += log.ToString();
+                Instance._sumAllLog += Environment.NewLine;
+                if (Instance.UpdateUiHandeler != null)
                 {
-                    instance.UpdateUiHandeler();
+                    Instance.UpdateUiHandeler();
                 }
             }
         }

@@ -31,7 +31,7 @@ namespace PrintServiceV2.Graphic
                 {
                     using (var bmpTemp = new FileStream(logoPath, FileMode.Open, FileAccess.Read))
                     {
-                        Logo = Image.FromStream(bmpTemp);
+                        Logo = new Bitmap(Image.FromStream(bmpTemp));
                     }
                 }
                 if (footerPath == null || footerPath == "")
@@ -42,7 +42,7 @@ namespace PrintServiceV2.Graphic
                 {
                     using (var bmpTemp = new FileStream(footerPath, FileMode.Open, FileAccess.Read))
                     {
-                        FooterPicutre = Image.FromStream(bmpTemp);
+                        FooterPicutre = new Bitmap(Image.FromStream(bmpTemp));
                     }
                 }
             }

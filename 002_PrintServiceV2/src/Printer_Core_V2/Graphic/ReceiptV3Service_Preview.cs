@@ -29,7 +29,7 @@ namespace PrintServiceV2.Graphic
                 else { 
                     using (FileStream fs = new FileStream(logoPath, FileMode.Open, FileAccess.Read))
                     {
-                        Logo = Image.FromStream(fs);
+                        Logo = new Bitmap(Image.FromStream(fs));
                     }
                 }
 
@@ -41,7 +41,7 @@ namespace PrintServiceV2.Graphic
                 {
                     using (FileStream fs = new FileStream(footerPath, FileMode.Open, FileAccess.Read))
                     {
-                        FooterPicutre = Image.FromStream(fs);
+                        FooterPicutre = new Bitmap(Image.FromStream(fs));
                     }
                 }
             }

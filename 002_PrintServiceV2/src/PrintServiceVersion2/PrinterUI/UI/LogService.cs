@@ -30,10 +30,10 @@ namespace PrintServiceV2
 
         public void AddLog(string text)
         {
-            this.Text += text;
-            if (_instance.UpdateUiHandeler != null)
+            GetInstance.Text += text;
+            if (GetInstance.UpdateUiHandeler != null)
             {
-                _instance.UpdateUiHandeler();   
+                GetInstance.UpdateUiHandeler();   
             }
         }
     }
