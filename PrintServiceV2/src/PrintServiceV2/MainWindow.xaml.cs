@@ -121,10 +121,10 @@ namespace PrintServiceV2
         }
         private void HandleStateChanged(object sender, EventArgs e)
         {
-            ShowHideWIndow();
+            ShowHideWindow();
 
         }
-        void ShowHideWIndow()
+        void ShowHideWindow()
         {
             var isInvisible = (this.WindowState == WindowState.Minimized);
             this.ShowInTaskbar = !isInvisible;
@@ -159,7 +159,7 @@ namespace PrintServiceV2
             {
                 this.WindowState = WindowState.Minimized;
                 e.Cancel = true;
-                ShowHideWIndow();
+                ShowHideWindow();
             }
         }
 

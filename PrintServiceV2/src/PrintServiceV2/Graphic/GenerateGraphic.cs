@@ -21,7 +21,7 @@ namespace PrintServiceV2.Graphic
         int _width = 189;
         Font _snapshotFont;
         double w1;
-        const string STING_SPANCE = "       "; // for long text
+        const string STRING_SPACE = "       "; // for long text
 
         public string ByWho { get; set; }
 
@@ -74,7 +74,7 @@ namespace PrintServiceV2.Graphic
                 _titleFont = new Font("Arial", 11);
                 _footerFont = new Font("Arial", 9);
             }
-            RecalculatleSpace();
+            RecalculateSpace();
         }
 
         public void AddBase(string text, StringFormat sf = null, Font font = null)
@@ -230,7 +230,7 @@ namespace PrintServiceV2.Graphic
             return this;
         }
 
-        private void RecalculatleSpace()
+        private void RecalculateSpace()
         {
             if (_generalFont != null)
             {
@@ -286,7 +286,7 @@ namespace PrintServiceV2.Graphic
         public void SetFontSize(int size)
         {
             _generalFont = new Font("Arial", size);
-            RecalculatleSpace();
+            RecalculateSpace();
         }
 
         public void SetFontSize(FontSet fontSet, bool bold = false)
@@ -299,7 +299,7 @@ namespace PrintServiceV2.Graphic
             {
                 _generalFont = new Font(fontSet.FontFamily, fontSet.FontSize, fontSet.FontStyle);
             }
-            RecalculatleSpace();
+            RecalculateSpace();
 
         }
 
@@ -325,11 +325,11 @@ namespace PrintServiceV2.Graphic
                 linePrint += $"   (฿{price})";
             }
 
-            var spliclenArr = linePrint.Split(new char[] { '\\', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var words = linePrint.Split(new char[] { '\\', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
             var max = _g.MeasureString("A", _generalFont).Width;
 
-            addArrayString(spliclenArr);
+            addArrayString(words);
 
             addTopping_Comment(item);
 
@@ -449,7 +449,7 @@ namespace PrintServiceV2.Graphic
                         }
                         else
                         {
-                            AddText(STING_SPANCE + incrementString);
+                            AddText(STRING_SPACE + incrementString);
                         }
 
                         line = "";
@@ -464,7 +464,7 @@ namespace PrintServiceV2.Graphic
                 }
 
                 if (!string.IsNullOrWhiteSpace(incrementString) && !isWriteSum)
-                    AddText(STING_SPANCE + incrementString);
+                    AddText(STRING_SPACE + incrementString);
                 else
                     AddKeyValue(incrementString, item.ExtendedPrice.ToString("N"));
 
@@ -502,17 +502,17 @@ namespace PrintServiceV2.Graphic
             // string comment
             if (!string.IsNullOrEmpty(item.ToppingList))
             {
-                CheckForLongText("       - " + item.ToppingList, null, STING_SPANCE, AddCommentItalic);
+                CheckForLongText("       - " + item.ToppingList, null, STRING_SPACE, AddCommentItalic);
             }
 
             if (!string.IsNullOrEmpty(item.Comments) && !skipComment)
             {
                 // long text for comment
-                CheckForLongText("       - " + item.Comments, null, STING_SPANCE, AddCommentItalic);
+                CheckForLongText("       - " + item.Comments, null, STRING_SPACE, AddCommentItalic);
             }
         }
 
-        private void CheckForLongText(string textToInsert, Font font, string stringSpanceNextLine, Func<string, StringFormat,Font, GenerateGraphic> addCommentItalic)
+        private void CheckForLongText(string textToInsert, Font font, string stringSpaceNextLine, Func<string, StringFormat,Font, GenerateGraphic> addCommentItalic)
         {
             if (font == null)
                 font = _generalFont;
@@ -522,18 +522,18 @@ namespace PrintServiceV2.Graphic
             if (measureLineLength > _width)
             {
 
-                var printssQty = Math.Ceiling(measureLineLength / _width);
+                var printsQty = Math.Ceiling(measureLineLength / _width);
                 var printTemp = textToInsert;
 
                 var totalLen = textToInsert.Length;
 
-                var lenEachPrints = (int)(totalLen / printssQty);
-                var remainder = (int)(totalLen % printssQty);
+                var lenEachPrints = (int)(totalLen / printsQty);
+                var remainder = (int)(totalLen % printsQty);
 
                 var index = 0;
-                for(int i=1; i<=printssQty; i++)
+                for(int i=1; i<=printsQty; i++)
                 {
-                    if(i == printssQty)
+                    if(i == printsQty)
                     {
                         lenEachPrints += remainder;
                     }
@@ -544,7 +544,7 @@ namespace PrintServiceV2.Graphic
                     }
                     else
                     {
-                        addCommentItalic(stringSpanceNextLine + printTempStr, null, null);
+                        addCommentItalic(stringSpaceNextLine + printTempStr, null, null);
                     }
                     index += lenEachPrints;
                 }

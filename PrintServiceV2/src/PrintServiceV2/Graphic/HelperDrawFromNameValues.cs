@@ -20,11 +20,11 @@ namespace PrintServiceV2.Graphic
         private const string PRINT_FULL_LINE = "PrintFullLine";
         private const string SET_FONT_DEFAULT = "SET_FONT_DEFAULT";
         private const string SET_FONT_SIZE = "SET_FONT_SIZE";
-        private const string MOVE_POSOTION = "MOVE_POSITION";
+        private const string MOVE_POSITION = "MOVE_POSITION";
 
-        public HelperDrawFromNameValues(GenerateGraphic granhic, List<NameValue> ListNameValues, bool addSpace = false, bool addLine = false)
+        public HelperDrawFromNameValues(GenerateGraphic graphic, List<NameValue> ListNameValues, bool addSpace = false, bool addLine = false)
         {
-            _g = granhic;
+            _g = graphic;
             _listNameValues = ListNameValues
             ;
             if (_listNameValues == null)
@@ -97,7 +97,7 @@ namespace PrintServiceV2.Graphic
                         _g.AddText(l.Value);
                         break;
 
-                    case MOVE_POSOTION:
+                    case MOVE_POSITION:
                         _g.MovePosition(convertToInt(l.Value, 0));
                         break;
                     case SET_FONT_SIZE:

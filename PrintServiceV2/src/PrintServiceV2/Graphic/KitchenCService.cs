@@ -25,9 +25,9 @@ namespace PrintServiceV2.Graphic
             this._receiptList.ForEach(receiptEach =>
             {
                 // each receipt... printout
-                this._currentReciepitLoop = receiptEach;
+                this._currentReceipt = receiptEach;
 
-                _currentReciepitLoop.OrderItems.ForEach(item =>
+                _currentReceipt.OrderItems.ForEach(item =>
                 {
                     _currentItem = item;
 
@@ -74,7 +74,7 @@ namespace PrintServiceV2.Graphic
             DrawBlankLines(0);
 
             _g.SetFontSize(11);
-            _g.AddKeyValueOnlyForTable_OneByOne(_currentReciepitLoop.Reference, _currentReciepitLoop.Date.ToString("dd/MMM HH:mm:ss", new System.Globalization.CultureInfo("en-GB"))); 
+            _g.AddKeyValueOnlyForTable_OneByOne(_currentReceipt.Reference, _currentReceipt.Date.ToString("dd/MMM HH:mm:ss", new System.Globalization.CultureInfo("en-GB"))); 
 
             var kitchenFont = AppSettings<TorsadexSetting>.GetData().Setting.KitchenFont;
             _g.SetFontSize(kitchenFont);
@@ -82,8 +82,8 @@ namespace PrintServiceV2.Graphic
 
             _g.AddItemLine(_currentItem,false, true);
 
-            if (!string.IsNullOrEmpty(_currentReciepitLoop.Comments))
-                _g.AddText(_currentReciepitLoop.Comments);
+            if (!string.IsNullOrEmpty(_currentReceipt.Comments))
+                _g.AddText(_currentReceipt.Comments);
 
             _g.SetFontSize(9);
             string xPage = "";
@@ -93,13 +93,13 @@ namespace PrintServiceV2.Graphic
             }
 
 
-            _g.AddTextRight(xPage + " By : " +_currentReciepitLoop.OrderTaker);
+            _g.AddTextRight(xPage + " By : " +_currentReceipt.OrderTaker);
 
          
 
             if (DoLog)
             {
-                PrinterLog.KitchenLog.AddLogs(_currentReciepitLoop, _currentItem, _printer.Name);
+                PrinterLog.KitchenLog.AddLogs(_currentReceipt, _currentItem, _printer.Name);
             }
         }
     }

@@ -15,7 +15,7 @@ namespace PrintServiceV2.Graphic
         Receipt _receipt;
         bool _needOpenDrawer;
         public Image Logo { get; set; }
-        public Image FooterPicutre { get; set; }
+        public Image FooterPicture { get; set; }
 
         public bool Payment { get; set; }
 
@@ -36,20 +36,20 @@ namespace PrintServiceV2.Graphic
                 }
                 if (footerPath == null || footerPath == "")
                 {
-                    FooterPicutre = null;
+                    FooterPicture = null;
                 }
                 else
                 {
                     using (var bmpTemp = new FileStream(footerPath, FileMode.Open, FileAccess.Read))
                     {
-                        FooterPicutre = new Bitmap(Image.FromStream(bmpTemp));
+                        FooterPicture = new Bitmap(Image.FromStream(bmpTemp));
                     }
                 }
             }
             catch (Exception)
             {
                 Logo = null;
-                FooterPicutre = null;
+                FooterPicture = null;
             }
         }
         public ReceiptService()
@@ -57,16 +57,16 @@ namespace PrintServiceV2.Graphic
         }
 
         decimal sumDiscountEachLine = 0;
-        public override KitchenServiceBase Compute(Receipt _receiptOriginal, PrinterInformation printer)
+        public override KitchenServiceBase Compute(Receipt receiptOriginal, PrinterInformation printer)
         {
             _printer = printer;
-            if (_receiptOriginal.OpenDrawer)
+            if (receiptOriginal.OpenDrawer)
             {
                 _needOpenDrawer = true;
             }
-            Receipt receipt_computed = _receiptOriginal.Clone() as Receipt;
+            Receipt receipt_computed = receiptOriginal.Clone() as Receipt;
             receipt_computed.OrderItems.Clear();
-            _receiptOriginal.OrderItems.ForEach(itemline =>
+            receiptOriginal.OrderItems.ForEach(itemline =>
             {
                 sumDiscountEachLine += itemline.Discount;
                 if (_printer.Index == 99)
@@ -105,10 +105,10 @@ namespace PrintServiceV2.Graphic
 
         internal void DrawFooterPicture()
         {
-            if (FooterPicutre != null)
+            if (FooterPicture != null)
             {
                 _g.NewLine(1);
-                _g.AddPicture(FooterPicutre);
+                _g.AddPicture(FooterPicture);
                 _g.NewLine(1);
             }
         }

@@ -14,7 +14,7 @@ namespace PrintServiceV2.Graphic
 
         public Image Logo { get; set; }
 
-        public Image FooterPicutre { get; set; }
+        public Image FooterPicture { get; set; }
 
 
         public ReceiptV3Service_Preview(string logoPath, string footerPath,ReceiptV3 receipt)
@@ -35,20 +35,20 @@ namespace PrintServiceV2.Graphic
 
                 if (footerPath == null || footerPath == "")
                 {
-                    FooterPicutre = null;
+                    FooterPicture = null;
                 }
                 else
                 {
                     using (FileStream fs = new FileStream(footerPath, FileMode.Open, FileAccess.Read))
                     {
-                        FooterPicutre = new Bitmap(Image.FromStream(fs));
+                        FooterPicture = new Bitmap(Image.FromStream(fs));
                     }
                 }
             }
             catch (Exception ex)
             {
                 Logo = null;
-                FooterPicutre = null;
+                FooterPicture = null;
             }
         }
 
@@ -257,10 +257,10 @@ namespace PrintServiceV2.Graphic
         }
         internal void DrawFooterPicture()
         {
-            if (FooterPicutre != null)
+            if (FooterPicture != null)
             {
                 _g.NewLine(1);
-                _g.AddPicture(FooterPicutre);
+                _g.AddPicture(FooterPicture);
                     _g.NewLine(1);
             }
         }

@@ -19,14 +19,14 @@ namespace PrintServiceV2
             this.DrawHeader();
 
             //4. Add additional NameValue values
-            if (this._currentReciepitLoop.CustomHeaders != null)
+            if (this._currentReceipt.CustomHeaders != null)
             {
-                this._g.ConvertNameValues(this._currentReciepitLoop.CustomHeaders);
+                this._g.ConvertNameValues(this._currentReceipt.CustomHeaders);
             }
 
-            if (!String.IsNullOrEmpty(this._currentReciepitLoop.WaterMark))
+            if (!String.IsNullOrEmpty(this._currentReceipt.WaterMark))
             {
-                this._g.Watermark(this._currentReciepitLoop.WaterMark);
+                this._g.Watermark(this._currentReceipt.WaterMark);
             }
         }
 
@@ -45,8 +45,8 @@ namespace PrintServiceV2
 
             this._g.AddText("Date : " + DateTime.Now.ToString("dd/MM/yyyy H:mm:ss", new CultureInfo("en-GB")));
 
-            if (!String.IsNullOrEmpty(this._currentReciepitLoop.OrderTaker))
-                this._g.AddText("By : " + this._currentReciepitLoop.OrderTaker);
+            if (!String.IsNullOrEmpty(this._currentReceipt.OrderTaker))
+                this._g.AddText("By : " + this._currentReceipt.OrderTaker);
         }
     }
 }

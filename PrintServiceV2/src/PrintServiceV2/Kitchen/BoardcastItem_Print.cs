@@ -25,7 +25,7 @@ namespace PrintServiceV2
             this._g.SetFontSize(fontSet);
 
             this._g.MovePosition(7);
-            this._currentReciepitLoop.OrderItems.ForEach(itemline =>
+            this._currentReceipt.OrderItems.ForEach(itemline =>
             {
                 this._g.AddItemLine(itemline, false, false);
                 this._g.MovePosition(7);

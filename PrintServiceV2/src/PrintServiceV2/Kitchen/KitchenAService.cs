@@ -18,16 +18,16 @@ namespace PrintServiceV2
             count = 0;
             _receiptList.ForEach(receiptEach =>
             {
-                this._currentReciepitLoop = receiptEach;
+                this._currentReceipt = receiptEach;
                 using (var pd = new PrintDocument())
                 {
                     pd.PrintPage += (sender, args) =>
                     {
                         this. SetPaperWidth(args.PageBounds.Width);
                         Draw(args.Graphics);
-                        if (!string.IsNullOrEmpty(_currentReciepitLoop.WaterMark))
+                        if (!string.IsNullOrEmpty(_currentReceipt.WaterMark))
                         {
-                            _g.Watermark(_currentReciepitLoop.WaterMark);
+                            _g.Watermark(_currentReceipt.WaterMark);
                         }
                     };
 
@@ -105,17 +105,17 @@ namespace PrintServiceV2
                     _g.AddText("Printer : " + _printer.Station);
             }
 
-            var date = _currentReciepitLoop.Date.ToString("dd/MMM HH:mm:ss", new System.Globalization.CultureInfo("en-GB"));
+            var date = _currentReceipt.Date.ToString("dd/MMM HH:mm:ss", new System.Globalization.CultureInfo("en-GB"));
 
 
-            this._g.AddText("Date : " + date + "                      "+_currentReciepitLoop.NoOfJobs);
-            if (!string.IsNullOrEmpty(_currentReciepitLoop.CustomerCount))
-                this._g.AddText("Customer : " + _currentReciepitLoop.CustomerCount);
-            if (!string.IsNullOrEmpty(_currentReciepitLoop.OrderTaker))
-                this._g.AddText("By : " + _currentReciepitLoop.OrderTaker);
+            this._g.AddText("Date : " + date + "                      "+_currentReceipt.NoOfJobs);
+            if (!string.IsNullOrEmpty(_currentReceipt.CustomerCount))
+                this._g.AddText("Customer : " + _currentReceipt.CustomerCount);
+            if (!string.IsNullOrEmpty(_currentReceipt.OrderTaker))
+                this._g.AddText("By : " + _currentReceipt.OrderTaker);
 
-            if (_currentReciepitLoop.CustomHeaders != null)
-                _g.ConvertNameValues(_currentReciepitLoop.CustomHeaders);
+            if (_currentReceipt.CustomHeaders != null)
+                _g.ConvertNameValues(_currentReceipt.CustomHeaders);
 
         }
 
@@ -126,7 +126,7 @@ namespace PrintServiceV2
             // Println >> Reference
             var fontset = AppSettings<TorsadexSetting>.GetData().Setting.TableFont;
             _g.SetFontSize(fontset);
-            _g.AddTitle(_currentReciepitLoop.Reference, null, new Font(fontset.FontFamily, fontset.FontSize));
+            _g.AddTitle(_currentReceipt.Reference, null, new Font(fontset.FontFamily, fontset.FontSize));
 
             drawItems();
         }
@@ -136,22 +136,22 @@ namespace PrintServiceV2
             FontSet bodyfontset = AppSettings<TorsadexSetting>.GetData().Setting.KitchenFont;
             _g.SetFontSize(bodyfontset);
 
-            if (!string.IsNullOrEmpty(_currentReciepitLoop.Comments))
-                this._g.AddText(_currentReciepitLoop.Comments);
+            if (!string.IsNullOrEmpty(_currentReceipt.Comments))
+                this._g.AddText(_currentReceipt.Comments);
 
             // Divide line
             _g.DrawLine();
             this._g.MovePosition( 7);
 
 
-            _currentReciepitLoop.OrderItems.ForEach(itemline =>
+            _currentReceipt.OrderItems.ForEach(itemline =>
             {
                 _g.AddItemLine(itemline, _printKitchenLineWithPrice, false);
                 this._g.MovePosition( 7);
                 // add logs
                 if (DoLog)
                 {
-                    PrinterLog.KitchenLog.AddLogs(_currentReciepitLoop, itemline, _printer.Name);
+                    PrinterLog.KitchenLog.AddLogs(_currentReceipt, itemline, _printer.Name);
                 }
                  
             });
@@ -163,8 +163,8 @@ namespace PrintServiceV2
         {
             this.SetFooterFont();
 
-            if (_currentReciepitLoop.CustomFooters != null)
-                _g.ConvertNameValues(_currentReciepitLoop.CustomFooters);
+            if (_currentReceipt.CustomFooters != null)
+                _g.ConvertNameValues(_currentReceipt.CustomFooters);
 
         }
     }

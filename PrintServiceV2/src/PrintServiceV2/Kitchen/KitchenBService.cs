@@ -13,23 +13,23 @@ namespace PrintServiceV2
     internal class KitchenBService : KitchenAService
     {
         ReceiptItem _currentItem;
-        ReceiptItem _lastMojorSetItem;
+        ReceiptItem _lastMajorSetItem;
 
         public override KitchenServiceBase Print()
         {
             this._receiptList.ForEach(
                 receiptEach =>
                     {
-                        this._currentReciepitLoop = receiptEach;
-                        this._currentReciepitLoop.OrderItems.ForEach(
+                        this._currentReceipt = receiptEach;
+                        this._currentReceipt.OrderItems.ForEach(
                             item =>
                                 {
                                     if (item.MajorSet == 0 && item.MinorSet == 0)
-                                        this._lastMojorSetItem = null;
+                                        this._lastMajorSetItem = null;
 
                                     if (item.MajorSet != 0 && item.MinorSet == 0)
                                     {
-                                        this._lastMojorSetItem = item;
+                                        this._lastMajorSetItem = item;
                                         return;
                                     }
 
@@ -64,7 +64,7 @@ namespace PrintServiceV2
             this.DrawBlankLines(0);
 
             this._g.SetFontSize(11);
-            this._g.AddKeyValueOnlyForTable_OneByOne(this._currentReciepitLoop.Reference, this._currentReciepitLoop.Date.ToString("dd/MMM HH:mm:ss", new CultureInfo("en-GB")), null, null);
+            this._g.AddKeyValueOnlyForTable_OneByOne(this._currentReceipt.Reference, this._currentReceipt.Date.ToString("dd/MMM HH:mm:ss", new CultureInfo("en-GB")), null, null);
 
             /* Set Order Font */
             var fontSet = AppSettings<TorsadexSetting>.GetData().Setting.KitchenFont;
@@ -72,21 +72,21 @@ namespace PrintServiceV2
             
             this._g.MovePosition(8);
 
-            if (this._lastMojorSetItem!=null)
+            if (this._lastMajorSetItem!=null)
             {
                 var cloneItem = (ReceiptItem)this._currentItem.Clone();
-                var baseMainMenu = this._lastMojorSetItem.Name + "\n ";
+                var baseMainMenu = this._lastMajorSetItem.Name + "\n ";
                 var replaceMenuItemName = cloneItem.Quantity + " " + cloneItem.Name;
                 cloneItem.Name = baseMainMenu + replaceMenuItemName;
 
-                if (this._currentReciepitLoop.IsHideQtyComboSet)
+                if (this._currentReceipt.IsHideQtyComboSet)
                     cloneItem.Quantity = 0;
                 else
-                    cloneItem.Quantity = this._lastMojorSetItem.Quantity;
+                    cloneItem.Quantity = this._lastMajorSetItem.Quantity;
              
-                cloneItem.Comments = this._lastMojorSetItem.Comments;
-                if (!String.IsNullOrEmpty(this._lastMojorSetItem.ToppingList))
-                    cloneItem.Name = cloneItem.Name + "\n         " + this._lastMojorSetItem.ToppingList;
+                cloneItem.Comments = this._lastMajorSetItem.Comments;
+                if (!String.IsNullOrEmpty(this._lastMajorSetItem.ToppingList))
+                    cloneItem.Name = cloneItem.Name + "\n         " + this._lastMajorSetItem.ToppingList;
 
                 this._g.AddItemLine(cloneItem, false, false);
             }
@@ -95,16 +95,16 @@ namespace PrintServiceV2
                 this._g.AddItemLine(this._currentItem, false, false);
             }
 
-            if (!String.IsNullOrEmpty(this._currentReciepitLoop.Comments))
+            if (!String.IsNullOrEmpty(this._currentReceipt.Comments))
                 //Add additional reciept's comments
-                this._g.AddText(this._currentReciepitLoop.Comments);
+                this._g.AddText(this._currentReceipt.Comments);
 
             this._g.SetFontSize(9);
-            this._g.AddTextRight("By : " + this._currentReciepitLoop.OrderTaker);
+            this._g.AddTextRight("By : " + this._currentReceipt.OrderTaker);
 
             if (DoLog)
             {
-                KitchenLog.AddLogs(this._currentReciepitLoop, this._currentItem, this._printer.Name);
+                KitchenLog.AddLogs(this._currentReceipt, this._currentItem, this._printer.Name);
             }
         }
     }

@@ -13,8 +13,8 @@ namespace PrintServiceV2
         {
             this._receiptList.ForEach(receiptEach =>
                 {
-                    this._currentReciepitLoop = receiptEach;
-                    var sumSubTotal = this._currentReciepitLoop.OrderItems.Sum(x => x.Price * (decimal)x.Quantity);
+                    this._currentReceipt = receiptEach;
+                    var sumSubTotal = this._currentReceipt.OrderItems.Sum(x => x.Price * (decimal)x.Quantity);
 
                     using (var doc = new System.Drawing.Printing.PrintDocument())
                     {
@@ -59,14 +59,14 @@ namespace PrintServiceV2
             this._g.SetFontSize(fontSet);
             this._g.AddText("SubTotal : " + sumSubTotal.ToString("N"), null, new System.Drawing.Font (fontSet.FontFamily, fontSet.FontSize, fontSet.FontStyle));
 
-            var sumSum = this._currentReciepitLoop.OrderItems.Sum(x => x.Price * (decimal)x.Quantity);
-            var service = (this._currentReciepitLoop.ServiceValue * sumSum) / 100;
+            var sumSum = this._currentReceipt.OrderItems.Sum(x => x.Price * (decimal)x.Quantity);
+            var service = (this._currentReceipt.ServiceValue * sumSum) / 100;
             var subTotalService = sumSum + service;
             var vat = (decimal)0.0;
 
             // Hide vat with condition
-            if (this._currentReciepitLoop.VatMode == VatType.OrderLine)
-                vat = (subTotalService * this._currentReciepitLoop.VatValue) / 100;
+            if (this._currentReceipt.VatMode == VatType.OrderLine)
+                vat = (subTotalService * this._currentReceipt.VatValue) / 100;
 
             if (service != 0)
                 this._g.AddText("Service : " + service.ToString("N"), null, new System.Drawing.Font(fontSet.FontFamily, fontSet.FontSize, fontSet.FontStyle));
@@ -83,13 +83,13 @@ namespace PrintServiceV2
             }
 
             this._g.DrawLine();
-            if (this._currentReciepitLoop.AccumulateGrandTotal == 0)
+            if (this._currentReceipt.AccumulateGrandTotal == 0)
             {
                 this._g.AddText("Accumulate GrandTotal : " + subTotalService.ToString("N"), null, new System.Drawing.Font(fontSet.FontFamily, fontSet.FontSize, fontSet.FontStyle));
             }
             else
             {
-                this._g.AddText("Accumulate GrandTotal : " + (subTotalService + this._currentReciepitLoop.PreviousGrandTotal).ToString("N"), null, new System.Drawing.Font(fontSet.FontFamily, fontSet.FontSize, fontSet.FontStyle));
+                this._g.AddText("Accumulate GrandTotal : " + (subTotalService + this._currentReceipt.PreviousGrandTotal).ToString("N"), null, new System.Drawing.Font(fontSet.FontFamily, fontSet.FontSize, fontSet.FontStyle));
             }
             
             this._g.NewLine(1);

@@ -16,7 +16,7 @@ namespace PrintServiceV2
         
         public PrinterInformation _printer;
 
-        internal Receipt _currentReciepitLoop;// for each clone of _receipt
+        internal Receipt _currentReceipt;// for each clone of _receipt
         protected bool _printKitchenLineWithPrice = false;
         protected int _paperWidth = 189;
         private const int BASE_PAPER_REDUCE_RIGHT_MARGIN = 35;
@@ -39,7 +39,7 @@ namespace PrintServiceV2
         public abstract KitchenServiceBase Compute(Receipt receiptOriginal, PrinterInformation printer);
         internal abstract void Draw(Graphics graphics);
 
-        public event AddLogHandeler handeler;
+        public event AddLogHandeler handler;
 
         public void AssignLog()
         {

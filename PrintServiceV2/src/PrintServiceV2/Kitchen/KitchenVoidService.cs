@@ -25,7 +25,7 @@ namespace PrintServiceV2
             count = 0;
             this._receiptList.ForEach(receiptEach =>
                 {
-                    this._currentReciepitLoop = receiptEach;
+                    this._currentReceipt = receiptEach;
 
                     using (var doc = new System.Drawing.Printing.PrintDocument())
                     {
@@ -95,7 +95,7 @@ namespace PrintServiceV2
             this.drawBody();
             this.drawFooter();
 
-            this._g.Watermark(this._currentReciepitLoop.WaterMark);
+            this._g.Watermark(this._currentReceipt.WaterMark);
         }
 
         private void drawHeader()
@@ -119,23 +119,23 @@ namespace PrintServiceV2
                
             this._g.AddText("Date : " + DateTime.Now.ToString("dd/MM/yyyy H:mm:ss", new CultureInfo("en-GB")));
 
-            if (!String.IsNullOrEmpty(this._currentReciepitLoop.OrderTaker))
-                this._g.AddText("By : " + this._currentReciepitLoop.OrderTaker);
+            if (!String.IsNullOrEmpty(this._currentReceipt.OrderTaker))
+                this._g.AddText("By : " + this._currentReceipt.OrderTaker);
 
             //4. Add additional NameValue values
-            if (this._currentReciepitLoop.CustomHeaders != null)
+            if (this._currentReceipt.CustomHeaders != null)
             {
-                this._g.ConvertNameValues(this._currentReciepitLoop.CustomHeaders);
+                this._g.ConvertNameValues(this._currentReceipt.CustomHeaders);
             }
         }
 
         private void drawBody()
         {
             // Attach "Queue number" or "ReferenceId" or "Table number"
-            this._g.AddTitle(this._currentReciepitLoop.Reference);
+            this._g.AddTitle(this._currentReceipt.Reference);
 
-            if (!String.IsNullOrEmpty(this._currentReciepitLoop.Comments))
-                this._g.AddText(this._currentReciepitLoop.Comments);
+            if (!String.IsNullOrEmpty(this._currentReceipt.Comments))
+                this._g.AddText(this._currentReceipt.Comments);
 
             this._g.DrawLine();
             var fontSet = AppSettings<TorsadexSetting>.GetData().Setting.KitchenFont.Clone();
@@ -144,7 +144,7 @@ namespace PrintServiceV2
             this._g.SetFontSize(fontSet);
 
             this._g.MovePosition(7);
-            this._currentReciepitLoop.OrderItems.ForEach(itemline =>
+            this._currentReceipt.OrderItems.ForEach(itemline =>
             {
                 this._g.AddItemLine(itemline, false, false);
                 this._g.MovePosition(7);
@@ -158,9 +158,9 @@ namespace PrintServiceV2
             this._g.SetFontSize(new FontSet { FontSize = 10, FontFamily = fontSet.FontFamily, FontStyle = fontSet.FontStyle });
 
             //4. Add additional NameValue values
-            if (this._currentReciepitLoop.CustomFooters != null)
+            if (this._currentReceipt.CustomFooters != null)
             {
-                this._g.ConvertNameValues(this._currentReciepitLoop.CustomFooters);
+                this._g.ConvertNameValues(this._currentReceipt.CustomFooters);
             }
 
             if (this.AddAllItems)

@@ -19,11 +19,11 @@ namespace PrintServiceV2
             logService = new LogService().Instance;
             logService.Instance.DuplicateOrderIdUi = DuplicateOrderId;
             logService.Instance.Add(new logItem("Start Running Printer Interface."));
-            logService.Instance.UpdateUiHandeler += LogServiceOnUpdateUiHandeler;
+            logService.Instance.UpdateUiHandler += LogServiceOnUpdateUiHandler;
 
         }
 
-        private void LogServiceOnUpdateUiHandeler()
+        private void LogServiceOnUpdateUiHandler()
         {
             this.Dispatcher.Invoke(() =>
             {

@@ -11,7 +11,7 @@ namespace PrintServiceV2
         private  string _sumAllLog = "";
         private List<logItem> _logList;
         public delegate void UpdateUi();
-        public event UpdateUi UpdateUiHandeler = null;
+        public event UpdateUi UpdateUiHandler = null;
         private int _duplicateOrderId = 0;
         public TextBlock DuplicateOrderIdUi = null;
 
@@ -41,9 +41,9 @@ namespace PrintServiceV2
                 Instance.LogList.Add(log);
                 Instance._sumAllLog += log.ToString();
                 Instance._sumAllLog += Environment.NewLine;
-                if (Instance.UpdateUiHandeler != null)
+                if (Instance.UpdateUiHandler != null)
                 {
-                    Instance.UpdateUiHandeler();
+                    Instance.UpdateUiHandler();
                 }
             }
         }

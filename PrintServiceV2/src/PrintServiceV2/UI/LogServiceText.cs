@@ -8,7 +8,7 @@ namespace PrintServiceV2
     {
         public delegate void UpdateUi();
 
-        public event UpdateUi UpdateUiHandeler;
+        public event UpdateUi UpdateUiHandler;
 
         public System.Windows.Controls.TextBlock DuplicateOrderIdUi;
 
@@ -31,9 +31,9 @@ namespace PrintServiceV2
         public void AddLog(string text)
         {
             GetInstance.Text += text;
-            if (GetInstance.UpdateUiHandeler != null)
+            if (GetInstance.UpdateUiHandler != null)
             {
-                GetInstance.UpdateUiHandeler();   
+                GetInstance.UpdateUiHandler();   
             }
         }
     }

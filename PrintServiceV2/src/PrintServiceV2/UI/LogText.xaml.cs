@@ -29,11 +29,11 @@ namespace PrintServiceV2
 
             var listInstance = this.logService.Instance.LogList;
             this.logService.Instance.Add(new logItem("Start Running Printer Interface."));
-            this.logService.Instance.UpdateUiHandeler += this.LogServiceOnUpdateUiHandeler;
+            this.logService.Instance.UpdateUiHandler += this.LogServiceOnUpdateUiHandler;
         }
 
 
-        private void LogServiceOnUpdateUiHandeler()
+        private void LogServiceOnUpdateUiHandler()
         {
         }
 

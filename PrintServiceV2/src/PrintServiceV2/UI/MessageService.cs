@@ -10,7 +10,7 @@ namespace PrintServiceV2
         private static StackPanel _messageContainer;
         private static TextBlock _message;
 
-        public static MessageService GetInstace()
+        public static MessageService GetInstance()
         {
             if (_messageService == null)
             {

@@ -133,7 +133,7 @@ namespace PrintServiceV2
                 comboPrinter.SelectionChanged += (sender, args) =>
                 {
                     item.Name = ( sender as ComboBox).SelectedItem.ToString() ;
-                    AutoCheckVisibileElements(item, hidingControls);
+                    AutoCheckVisibleElements(item, hidingControls);
                 };
 
                 //Station -----------------------
@@ -176,14 +176,14 @@ namespace PrintServiceV2
                 };
                 hidingControls.Add(testPrinter);
 
-                AutoCheckVisibileElements(item, hidingControls);
+                AutoCheckVisibleElements(item, hidingControls);
             }
 
             IsInit = true;
 
         }
 
-        private void AutoCheckVisibileElements(PrinterInformation printer,List<Control> controls)
+        private void AutoCheckVisibleElements(PrinterInformation printer,List<Control> controls)
         {
 
             if (string.IsNullOrEmpty(printer.Name))
@@ -207,7 +207,7 @@ namespace PrintServiceV2
            
         }
 
-        private void AutoCheckVisibileElements()
+        private void AutoCheckVisibleElements()
         {
           
         }
