@@ -45,11 +45,11 @@ namespace PrintServiceV2
 
         private void OpenDrawer(object sender, RoutedEventArgs e)
         {
-            MyIdalog dialog = new MyIdalog("Please enter password to open drawer.","");
+            MyDialog dialog = new MyDialog("Please enter password to open drawer.","");
             dialog.Show();
             dialog.Closing += (sender2, e2) =>
             {
-                MyIdalog model = sender2 as MyIdalog;
+                MyDialog model = sender2 as MyDialog;
                 if (!model.Canceled)
                 {
                     

@@ -2,9 +2,9 @@ using System.Windows;
 
 namespace PrintServiceV2.UI
 {
-    public partial class MyIdalog : Window
+    public partial class MyDialog : Window
     {
-        public MyIdalog(string prompt, string text)
+        public MyDialog(string prompt, string text)
         {
             InitializeComponent();
             Prompt.Text = prompt;
