@@ -35,7 +35,7 @@ namespace PrintServiceV2
             string ProcessName = Process.GetCurrentProcess().ProcessName;
             Process[] printProcessArray = Process.GetProcessesByName(ProcessName);
 
-            if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
+            if (printProcessArray.Length > 1)
             {
                 MessageBox.Show(ProcessName + " already running");
                 _isExplicitClose = true;

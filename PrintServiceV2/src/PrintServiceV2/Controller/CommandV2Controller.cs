@@ -101,7 +101,6 @@ namespace PrintServiceV2.Controller
         {
             lock (PrintHelper.PrinterLock)
             {
-                var cashierPrinter = Printers.List[0];
                 printerSoundPrinter.Printers.ForEach(p =>
                 {
 

@@ -101,7 +101,6 @@ namespace PrintServiceV2.Graphic
             // get size each string then stack it together
             _g.DrawString(text, font, Brushes.Black, 0, _currentPosition, sf);
             var size = _g.MeasureString(text, font);
-            float width = size.Width;
             float height = size.Height;
             if (height > _spaceAfterLine*LINE_SPACE)
             {
@@ -327,8 +326,6 @@ namespace PrintServiceV2.Graphic
 
             var words = linePrint.Split(new char[] { '\\', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
-            var max = _g.MeasureString("A", _generalFont).Width;
-
             addArrayString(words);
 
             addTopping_Comment(item);
@@ -488,7 +485,6 @@ namespace PrintServiceV2.Graphic
                 // generate logo
                 height = logo.Height * _width / logo.Width / 2;
                 Rectangle logoRectangle = new Rectangle(_width / 4, _currentPosition, _width / 2, height);
-                int posLogo = _currentPosition;
                 _g.DrawImage(logo, logoRectangle);
             }
 
@@ -523,7 +519,6 @@ namespace PrintServiceV2.Graphic
             {
 
                 var printsQty = Math.Ceiling(measureLineLength / _width);
-                var printTemp = textToInsert;
 
                 var totalLen = textToInsert.Length;
 
@@ -537,7 +532,7 @@ namespace PrintServiceV2.Graphic
                     {
                         lenEachPrints += remainder;
                     }
-                    var printTempStr = printTemp.Substring(index, lenEachPrints);
+                    var printTempStr = textToInsert.Substring(index, lenEachPrints);
                     if (i == 1)
                     {
                         addCommentItalic(printTempStr, null, null);
@@ -619,9 +614,6 @@ namespace PrintServiceV2.Graphic
 
             // Create a new font
             Font font = new Font(_generalFont.FontFamily, 48, FontStyle.Bold);
-
-            // Get the size of the string when draw with the size
-            SizeF stringSize = _g.MeasureString(text, font);
 
             // Create the size to contain the string
             RectangleF rectangle = new RectangleF(-midWidth / 2, -_width / 2, midWidth, _width);

@@ -48,8 +48,7 @@ namespace PrintServiceV2.Graphic
                             {
                             };
 
-                            var printController = new System.Drawing.Printing.StandardPrintController();
-                            pd.PrintController = printController;
+                            pd.PrintController = new System.Drawing.Printing.StandardPrintController();
 
                             pd.PrinterSettings.PrinterName = _printer.Name;
                             MakeSound();

@@ -47,7 +47,7 @@ namespace PrintServiceV2.Graphic
 
         private void printSection(List<PrintService.Model.NameValue> section, bool addSpace, bool addLine)
         {
-            var gSection = new HelperDrawFromNameValues(_g, section, addSpace, addLine);
+            new HelperDrawFromNameValues(_g, section, addSpace, addLine);
         }
 
         #endregion

@@ -216,9 +216,8 @@ namespace PrintServiceV2.Graphic
             if (receipt.GrandTotal != null)
             {
                 var generalFont = AppSettings<TorsadexSetting>.GetData().Setting.GeneralFont;
-                decimal grandTotal = (receipt.GrandTotal == null) ? 0 : (decimal)receipt.GrandTotal;
                 _g.MovePosition(5);
-                _g.AddKeyValue("Grand Total ", "*** " + grandTotal.ToString("N"),null,
+                _g.AddKeyValue("Grand Total ", "*** " + receipt.GrandTotal.Value.ToString("N"),null,
                     new Font(generalFont.FontFamily, generalFont.FontSize + 2, FontStyle.Bold));
 
                 _g.DrawDoubleLine().NewLine(1);
@@ -284,8 +283,7 @@ namespace PrintServiceV2.Graphic
                 };
 
 
-                var printController = new System.Drawing.Printing.StandardPrintController();
-                pd.PrintController = printController;
+                pd.PrintController = new System.Drawing.Printing.StandardPrintController();
 
 
                 pd.PrinterSettings.PrinterName = _printer.Name;

@@ -62,7 +62,7 @@ namespace PrintServiceV2
             var sumSum = this._currentReceipt.OrderItems.Sum(x => x.Price * (decimal)x.Quantity);
             var service = (this._currentReceipt.ServiceValue * sumSum) / 100;
             var subTotalService = sumSum + service;
-            var vat = (decimal)0.0;
+            var vat = 0m;
 
             // Hide vat with condition
             if (this._currentReceipt.VatMode == VatType.OrderLine)

@@ -27,7 +27,6 @@ namespace PrintServiceV2
             this.logService = new LogService().Instance;
             this.logService.Instance.DuplicateOrderIdUi = this.DuplicateOrderId;
 
-            var listInstance = this.logService.Instance.LogList;
             this.logService.Instance.Add(new logItem("Start Running Printer Interface."));
             this.logService.Instance.UpdateUiHandler += this.LogServiceOnUpdateUiHandler;
         }

@@ -73,7 +73,7 @@ namespace PrintServiceV2
             _secondCashier = AppSettings<TorsadexSetting>.GetData().Setting.SecondCashier;
             ListViewPrinters.UpdateLayout();
             ListViewPrinters.ScrollIntoView(ListViewPrinters.Items[0]);
-            var generator = (ItemContainerGenerator)this.ListViewPrinters.ItemContainerGenerator;
+            var generator = this.ListViewPrinters.ItemContainerGenerator;
 
             // Init Second Cashier
             var isSecondCashier = VisualTreeHelperExtensions.FindVisualChild<CheckBox>(this,"SecondCashierCheckBok");
@@ -117,7 +117,6 @@ namespace PrintServiceV2
                 comboPrinter.SelectedItem = item.Name;
 
                 //Refresh only when dropdown
-                var refresh = PrinterSettings.InstalledPrinters;
                 
                 comboPrinter.DropDownOpened += ((sender, args) =>
                 {
@@ -227,17 +226,6 @@ namespace PrintServiceV2
       
         public void Save(object sender, RoutedEventArgs e)
         {
-          // Read data from ListView
-          foreach (PrinterInformation item in (ListViewPrinters.Items))
-          {
-              var irow = item;
-              var name = item.Name;
-              var tagsLooking = item.TagLooking;
-              var station = item.Station;
-          }
-
-          var temp = List;
-
           // Save and show message then close this control.
           AppSettings<TorsadexSetting>.GetData().Printers = this.List;
           AppSettings<TorsadexSetting>.GetData().Setting.SecondCashier = _secondCashier;
