@@ -18,7 +18,7 @@ namespace PrintServiceV2
 
             this.DrawHeader();
 
-            //4. Add additional NameValue values
+            // Add additional NameValue values
             if (this._currentReceipt.CustomHeaders != null)
             {
                 this._g.ConvertNameValues(this._currentReceipt.CustomHeaders);

@@ -122,7 +122,7 @@ namespace PrintServiceV2
             if (!String.IsNullOrEmpty(this._currentReceipt.OrderTaker))
                 this._g.AddText("By : " + this._currentReceipt.OrderTaker);
 
-            //4. Add additional NameValue values
+            // Add additional NameValue values
             if (this._currentReceipt.CustomHeaders != null)
             {
                 this._g.ConvertNameValues(this._currentReceipt.CustomHeaders);
@@ -157,7 +157,7 @@ namespace PrintServiceV2
             var fontSet = AppSettings<TorsadexSetting>.GetData().Setting.FooterFont;
             this._g.SetFontSize(new FontSet { FontSize = 10, FontFamily = fontSet.FontFamily, FontStyle = fontSet.FontStyle });
 
-            //4. Add additional NameValue values
+            // Add additional NameValue values
             if (this._currentReceipt.CustomFooters != null)
             {
                 this._g.ConvertNameValues(this._currentReceipt.CustomFooters);
