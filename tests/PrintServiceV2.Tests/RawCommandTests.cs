@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using PrintService.Model;
 using PrintServiceV2.Controller;
 using PrintServiceV2.Model;
@@ -19,7 +20,7 @@ namespace PrintServiceV2.Tests
             new CommandController().OpenDrawer();
             new CommandV2Controller().OpenDrawer();
 
-            Assert.Equal(new byte[] { 27, 112, 0, 25, 250, 27, 112, 0, 25, 250 }, StandIn.Raw("Cashier"));
+            Assert.Equal(Kick.Concat(Kick), StandIn.Raw("Cashier"));
             Assert.Empty(StandIn.Raw("Kitchen1"));
         }
 
@@ -64,7 +65,7 @@ namespace PrintServiceV2.Tests
             new CommandController().Boardcast(new List<NameValue> { new NameValue { Name = "PrintTextLine", Value = "Close" } });
 
             Assert.Equal(3, StandIn.Papers("Kitchen1").Count);
-            Assert.Equal(new byte[] { 27, 66, 3, 2, 27, 66, 3, 2 }, StandIn.Raw("Kitchen1"));
+            Assert.Equal(Beep.Concat(Beep), StandIn.Raw("Kitchen1"));
             Assert.Equal(Beep, StandIn.Raw("Copy1"));
             Assert.Empty(StandIn.Raw("Kitchen2"));
         }
