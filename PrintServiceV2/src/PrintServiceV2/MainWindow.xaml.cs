@@ -273,8 +273,6 @@ namespace PrintServiceV2
             int tagIndex = Int32.Parse(((Button)sender).Tag.ToString());
 
             Index0.Visibility = Visibility.Hidden;
-            Index0.Visibility = Visibility.Hidden;
-            Index0.Visibility = Visibility.Hidden;
 
             foreach (var item in arrayTab)
             {

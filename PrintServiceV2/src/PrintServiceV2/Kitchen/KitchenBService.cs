@@ -96,7 +96,7 @@ namespace PrintServiceV2
             }
 
             if (!String.IsNullOrEmpty(this._currentReceipt.Comments))
-                //Add additional reciept's comments
+                //Add additional receipt's comments
                 this._g.AddText(this._currentReceipt.Comments);
 
             this._g.SetFontSize(9);
