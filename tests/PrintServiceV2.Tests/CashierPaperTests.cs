@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using PrintService.Model;
 using PrintServiceV2.Controller;
@@ -37,6 +40,27 @@ namespace PrintServiceV2.Tests
             Assert.Contains("Thank you for coming", paper);
             Assert.Contains("WiFi : torsadex", paper);
             Assert.Empty(StandIn.Papers("Kitchen1"));
+        }
+
+        [Theory]
+        [InlineData(typeof(CommandController), "PrintPreview")]
+        [InlineData(typeof(CommandV2Controller), "PrintReceiptFull")]
+        [InlineData(typeof(CommandV2Controller), "PrintReceiptPreview")]
+        public void A_missing_footer_picture_leaves_the_logo_on_the_receipt(Type controller, string action)
+        {
+            var settings = StandIn.Settings("0=Cashier");
+            settings.ShopInformation.LogoPath = Path.Combine(Path.GetTempPath(), "logo.png");
+            settings.ShopInformation.FooterPicturePath = Path.Combine(Path.GetTempPath(), "no-such-footer.png");
+            using (var logo = new Bitmap(40, 20))
+            {
+                Graphics.FromImage(logo).Clear(Color.Black);
+                logo.Save(settings.ShopInformation.LogoPath, ImageFormat.Png);
+            }
+            object receipt = controller == typeof(CommandController) ? (object)StandIn.Order() : new ReceiptV3 { UniqueId = Guid.NewGuid().ToString() };
+
+            controller.GetMethod(action).Invoke(Activator.CreateInstance(controller), new[] { receipt });
+
+            Assert.Equal(1, Assert.Single(StandIn.Pictures("Cashier")));
         }
 
         [Fact]

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using PrintService.Model;
 using PrintServiceV2.Controller;
 using Xunit;
@@ -42,6 +44,19 @@ namespace PrintServiceV2.Tests
             var log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", "kitchen-" + DateTime.Now.ToString("yyyy-MM-dd") + ".log"));
             Assert.Contains("Kitchen [Table7] 2 Pad_Thai by:Som Kitchen1", log);
             Assert.Contains("Kitchen [Table7] 1 Green_Curry by:Som Kitchen2", log);
+        }
+
+        [Fact]
+        public void A_long_kitchen_item_wraps_within_the_paper_width()
+        {
+            var settings = Kitchens(Mode.KitchenA);
+            settings.Printers[1].RightOffset = -520; // the A4 page of the PDF printer narrowed to an 80 mm receipt
+            var receipt = StandIn.Order();
+            receipt.OrderItems = new List<ReceiptItem> { new ReceiptItem { Name = "Pork Noodle Soup Extra Spicy With Fish Balls Meat Balls And Crispy Wonton Skins", Quantity = 1, Tags = { "printer1" } } };
+
+            new CommandController().PrintKitchen(receipt);
+
+            Assert.Matches("1\\s+Pork Noodle Soup Extra Spicy With Fish\\s+Balls Meat Balls And Crispy Wonton *\\n\\s*Skins", Assert.Single(StandIn.Papers("Kitchen1")));
         }
 
         [Fact]
@@ -150,6 +165,21 @@ namespace PrintServiceV2.Tests
             Assert.DoesNotContain("Green Curry", kitchen);
             Assert.Matches("Printer : Bar \\(printer2\\)[\\s\\S]*Green Curry", Assert.Single(StandIn.Papers("Kitchen2")));
             Assert.Empty(StandIn.Papers("Copy1"));
+        }
+
+        [Fact]
+        public void Two_void_requests_for_the_same_order_at_once_print_once()
+        {
+            Kitchens(Mode.KitchenA);
+            var receipt = StandIn.Order();
+            var start = new Barrier(2);
+
+            Parallel.Invoke(
+                () => { start.SignalAndWait(); new CommandController().PrintVoid(receipt); },
+                () => { start.SignalAndWait(); new CommandController().PrintVoid(receipt); });
+
+            Assert.Single(StandIn.Papers("Cashier"));
+            Assert.Single(StandIn.Papers("Kitchen1"));
         }
 
         [Theory]

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrintService.Model;
@@ -22,6 +23,10 @@ namespace PrintServiceV2.Tests
 
             Assert.Equal(Kick.Concat(Kick), StandIn.Raw("Cashier"));
             Assert.Empty(StandIn.Raw("Kitchen1"));
+
+            Printers.List.Clear();
+            Assert.Throws<ArgumentOutOfRangeException>(() => new CommandController().OpenDrawer());
+            Assert.Throws<ArgumentOutOfRangeException>(() => new CommandV2Controller().OpenDrawer());
         }
 
         [Fact]

@@ -64,6 +64,15 @@ namespace PrintServiceV2.Tests
                 .ToList();
         }
 
+        /// <summary>How many pictures each paper that the queue printed holds.</summary>
+        public static List<int> Pictures(string queue)
+        {
+            WaitIdle();
+            return Directory.GetFiles(Path.Combine(PdfFolder, queue), "*.pdf")
+                .Select(f => Run("pdfimages", "-list \"" + f + "\"").Split('\n').Length - 2)
+                .ToList();
+        }
+
         /// <summary>The raw bytes sent to the printer.</summary>
         public static byte[] Raw(string printer)
         {

@@ -300,8 +300,6 @@ namespace PrintServiceV2
                 }
                 count++;
             }
-
-            Index4 = new CustomText();
         }
 
         private void MetroWindow_Loaded(object sender, RoutedEventArgs e)

@@ -17,16 +17,10 @@ namespace PrintServiceV2.Controller
         [HttpPost]
         public void OpenDrawer()
         {
-            try
+            PrinterInformation printer = Printers.List[0];
+            if (!string.IsNullOrEmpty(printer.Name))
             {
-                PrinterInformation printer = Printers.List[0];
-                if (!string.IsNullOrEmpty(printer.Name))
-                {
-                    PrintHelper.OpenDrawer(printer.Name);
-                }
-            }
-            catch (Exception)
-            {
+                PrintHelper.OpenDrawer(printer.Name);
             }
         }
     }

@@ -40,16 +40,10 @@ namespace PrintServiceV2.Controller
         [HttpPost]
         public void OpenDrawer()
         {
-            try
+            PrinterInformation printer = Printers.List[0];
+            if (!string.IsNullOrEmpty(printer.Name))
             {
-                PrinterInformation printer = Printers.List[0];
-                if (!string.IsNullOrEmpty(printer.Name))
-                {
-                    PrintHelper.OpenDrawer(printer.Name);
-                }
-            }
-            catch (Exception)
-            {
+                PrintHelper.OpenDrawer(printer.Name);
             }
         }
 
@@ -293,13 +287,13 @@ namespace PrintServiceV2.Controller
         [HttpPost]
         public void PrintVoid(Receipt receipt)
         {
-            if (PrintHelper.GetPrintedUniqueId(receipt.UniqueId))
-            {
-                return;
-            }
-
             lock (PrintHelper.PrinterLock)
             {
+                if (PrintHelper.GetPrintedUniqueId(receipt.UniqueId))
+                {
+                    return;
+                }
+
                 foreach (var printer in Printers.List)
                 {
                     if (printer.Name != null && printer.Name != "" && printer.Index != 99)

@@ -219,7 +219,8 @@ namespace PrintServiceV2.Graphic
         public GenerateGraphic AddCommentItalic(string text, StringFormat sf = null, Font font = null)
         {
             if (font == null)
-                font = new Font(_generalFont.FontFamily, _generalFont.Size, FontStyle.Italic);
+                using (var italic = new Font(_generalFont.FontFamily, _generalFont.Size, FontStyle.Italic))
+                    return AddText(text, sf, italic);
             AddText(text, sf, font);
             return this;
         }
@@ -363,7 +364,7 @@ namespace PrintServiceV2.Graphic
                     // Create a newLine of words
                     newLines.Add(line.ToString());
                     line.Clear();
-                    lineLen = 0;
+                    lineLen = len;
                 }
 
                 line.Append(curString + " ");
@@ -634,6 +635,8 @@ namespace PrintServiceV2.Graphic
 
             // Draw the string on the page
             _g.DrawString(text, font, brush, rectangle, format);
+            font.Dispose();
+            brush.Dispose();
 
             // Reset the drawing matric to the origin
             _g.ResetTransform();
@@ -663,7 +666,7 @@ namespace PrintServiceV2.Graphic
         public GenerateGraphic DrawLine()
         {
             _currentPosition += _spaceAfterLine / 2;
-            _g.DrawLine(new Pen(Brushes.Black, 1), new Point(0, _currentPosition), new Point(_width, _currentPosition));
+            _g.DrawLine(Pens.Black, new Point(0, _currentPosition), new Point(_width, _currentPosition));
             _currentPosition += _spaceAfterLine / 2;
             return this;
         }
@@ -685,6 +688,7 @@ namespace PrintServiceV2.Graphic
             drawPen.DashPattern = dashValues;
 
             _g.DrawLine(drawPen, new Point(0, _currentPosition), new Point(_width, _currentPosition));
+            drawPen.Dispose();
             _currentPosition += _spaceAfterLine / 2;
             return this;
         }
@@ -697,6 +701,7 @@ namespace PrintServiceV2.Graphic
             drawPen.DashStyle = DashStyle.Dot;
 
             _g.DrawLine(drawPen, new Point(0, _currentPosition), new Point(_width, _currentPosition));
+            drawPen.Dispose();
             _currentPosition += _spaceAfterLine / 2;
             return this;
         }
@@ -706,8 +711,8 @@ namespace PrintServiceV2.Graphic
         public GenerateGraphic DrawDoubleLine()
         {
             _currentPosition += _spaceAfterLine / 2;
-            _g.DrawLine(new Pen(Brushes.Black, 1), new Point(0, _currentPosition + 4), new Point(_width, _currentPosition + 4));
-            _g.DrawLine(new Pen(Brushes.Black, 1), new Point(0, _currentPosition + 6), new Point(_width, _currentPosition + 6));
+            _g.DrawLine(Pens.Black, new Point(0, _currentPosition + 4), new Point(_width, _currentPosition + 4));
+            _g.DrawLine(Pens.Black, new Point(0, _currentPosition + 6), new Point(_width, _currentPosition + 6));
             _currentPosition += _spaceAfterLine / 2;
             return this;
         }

@@ -48,7 +48,6 @@ namespace PrintServiceV2.Graphic
             }
             catch (Exception)
             {
-                Logo = null;
                 FooterPicture = null;
             }
         }

@@ -47,7 +47,6 @@ namespace PrintServiceV2.Graphic
             }
             catch (Exception ex)
             {
-                Logo = null;
                 FooterPicture = null;
             }
         }
@@ -171,7 +170,8 @@ namespace PrintServiceV2.Graphic
             var tableFont = AppSettings<TorsadexSetting>.GetData().Setting.TableFont;
             if (!string.IsNullOrEmpty(receipt.Table))
             {
-                _g.AddTitle(receipt.Table, null, new Font(tableFont.FontFamily, tableFont.FontSize)).NewLine(1);
+                using (var font = new Font(tableFont.FontFamily, tableFont.FontSize))
+                    _g.AddTitle(receipt.Table, null, font).NewLine(1);
             }
 
             _g.SetFontSize(AppSettings<TorsadexSetting>.GetData().Setting.GeneralFont);

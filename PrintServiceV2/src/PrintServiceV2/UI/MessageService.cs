@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -9,6 +10,7 @@ namespace PrintServiceV2
         private static MessageService _messageService;
         private static StackPanel _messageContainer;
         private static TextBlock _message;
+        private static IDisposable _hideTimer;
 
         public static MessageService GetInstance()
         {
@@ -27,7 +29,8 @@ namespace PrintServiceV2
                 _message.Text = message;
                 _messageContainer.Visibility = Visibility.Visible;
             });
-            EasyTimer.SetTimeout(HideMessage, seconds);
+            _hideTimer?.Dispose();
+            _hideTimer = EasyTimer.SetTimeout(HideMessage, seconds);
         }
 
         public static void  HideMessage()
