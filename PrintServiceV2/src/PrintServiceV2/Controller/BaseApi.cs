@@ -2,7 +2,6 @@ using PrintService.Model;
 using PrintServiceV2.Controller;
 using PrintServiceV2.Graphic;
 using PrintServiceV2.Model;
-using System;
 using System.Collections.Generic;
 using System.Web.Http;
 
